@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.IO.Ports;
+
+namespace ConsoleApplication1
+{
+
+  class Program
+  {  	  
+
+    private static bool _continue;
+    private static SerialPort _serialPort;
+    private static string value = "";
+
+    public static void Main(){
+      //create serial port class and write data to buffer
+      _serialPort = new SerialPort("COM1", 9600, Parity.None, 8, StopBits.One);
+
+      //opens another thread for reading from serial port
+      Thread readThread = new Thread(Read);
+
+      //open serial port buffer for interactioin
+      _serialPort.Open();
+      
+      // Set before the thread starts so the read loop's first check sees true.
+      _continue = true;
+      readThread.Start();
+
+      //actually send command to print the ID card
+      _serialPort.WriteLine(String.Format("Print"));
+
+      //sleep for milliseconds, enough time for the printing job to start and send the output stream the to serial port buffer
+      Thread.Sleep(500);
+
+      //terminate the program.
+      Environment.Exit(0);
+      
+      //join the reading thread and close the serial port afterwards.
+      readThread.Join();
+      _serialPort.Close();
+    }
+
+    public static void Read(){
+      while (_continue){
+	      // Blocks until the device sends a newline; the returned text has no newline, so lines
+	      // join in value without separators.
+	      string message = _serialPort.ReadLine();
+	      value += message;
+	      Console.WriteLine(message);
+	      //create software stream to write printer output to file.
+	      StreamWriter outputFile = new StreamWriter("out.txt");
+	      // The writer replaces out.txt on each pass, so the file always holds the whole collected
+	      // output, rewritten after every line.
+	      outputFile.WriteLine(value);
+	      outputFile.Close();    
+      } //end of while loop
+    }//end of read method
+  
+  } //end of class Program
+
+}//end of console application
