@@ -16,6 +16,7 @@ namespace ConsoleApplication1
     public static void Main(){
       //create serial port class and write data to buffer
       _serialPort = new SerialPort("COM1", 9600, Parity.None, 8, StopBits.One);
+      _serialPort.ReadTimeout = 500;
 
       //opens another thread for reading from serial port
       Thread readThread = new Thread(Read);
@@ -33,8 +34,8 @@ namespace ConsoleApplication1
       //sleep for milliseconds, enough time for the printing job to start and send the output stream the to serial port buffer
       Thread.Sleep(500);
 
-      //terminate the program.
-      Environment.Exit(0);
+      //stop the reading loop once its current read ends.
+      _continue = false;
       
       //join the reading thread and close the serial port afterwards.
       readThread.Join();
@@ -43,9 +44,11 @@ namespace ConsoleApplication1
 
     public static void Read(){
       while (_continue){
-	      // Blocks until the device sends a newline; the returned text has no newline, so lines
+	      // Waits up to ReadTimeout for a newline, else checks _continue again; the returned text has no newline, so lines
 	      // join in value without separators.
-	      string message = _serialPort.ReadLine();
+	      string message;
+	      try { message = _serialPort.ReadLine(); }
+	      catch (TimeoutException) { continue; }
 	      value += message;
 	      Console.WriteLine(message);
 	      //create software stream to write printer output to file.
